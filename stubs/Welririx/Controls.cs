@@ -95,9 +95,8 @@ namespace Welririx.UI.Web.Controls
             {
                 foreach (IBoundControl l_Input in l_Inputs.Where(c => !string.IsNullOrEmpty(c.Member)))
                 {
-                    string[] l_Member = l_Input.Member.Split('.');
-                    object l_Component = Applet.CompList.GetByID(l_Member[0]);
-                    PropertyInfo l_Property = l_Component.GetType().GetProperty(l_Member[1]);
+                    object l_Component;
+                    PropertyInfo l_Property = BoundProperty(l_Input, out l_Component);
                     object l_Value = l_Input.Value;
                     try
                     {
@@ -133,10 +132,9 @@ namespace Welririx.UI.Web.Controls
             ShowViews();
             foreach (IBoundControl l_Bound in AllControls().OfType<IBoundControl>().Where(c => !string.IsNullOrEmpty(c.Member)).ToList())
             {
-                string[] l_Member = l_Bound.Member.Split('.');
-                object l_Component = Applet.CompList.GetByID(l_Member[0]);
-                l_Bound.Value = l_Member.Length == 1 ? l_Component
-                    : l_Component.GetType().GetProperty(l_Member[1]).GetValue(l_Component, null);
+                object l_Component;
+                PropertyInfo l_Property = BoundProperty(l_Bound, out l_Component);
+                l_Bound.Value = l_Property == null ? l_Component : l_Property.GetValue(l_Component, null);
             }
             Title = Applet.WindowTitle ?? Applet.TabTitle;
             if (Applet.Message != null)
@@ -144,6 +142,14 @@ namespace Welririx.UI.Web.Controls
                 ClientScript.RegisterStartupScript(GetType(), "message", "alert(" + HttpUtility.JavaScriptStringEncode(Applet.Message, true) + ");", true);
                 Applet.Message = null;
             }
+        }
+
+        /// <summary> The property that p_Bound's Member names, or null when it names a whole component. </summary>
+        private PropertyInfo BoundProperty(IBoundControl p_Bound, out object p_Component)
+        {
+            string[] l_Member = p_Bound.Member.Split('.');
+            p_Component = Applet.CompList.GetByID(l_Member[0]);
+            return l_Member.Length == 1 ? null : p_Component.GetType().GetProperty(l_Member[1]);
         }
 
         private void ShowViews()
