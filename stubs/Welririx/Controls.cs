@@ -91,6 +91,7 @@ namespace Welririx.UI.Web.Controls
             List<IBoundControl> l_Inputs = AllControls().OfType<IBoundControl>().Where(c => c.IsWritable).ToList();
             foreach (IBoundControl l_Input in l_Inputs)
                 Applet.ControlValues[((Control)l_Input).UniqueID] = l_Input.Value;
+            // Cancel saves nothing, so it writes nothing back.
             if (IsPostBack && m_sCommand != "Cancel")
             {
                 foreach (IBoundControl l_Input in l_Inputs.Where(c => !string.IsNullOrEmpty(c.Member)))
