@@ -170,10 +170,10 @@ namespace Welririx.Billing
                             if (l_Result.IsSuccess)
                                 l_Result += CloseModalView("RefreshTree");
                         }
-                        else if (l_Result.Code == 6011)
+                        else if (l_Result.Code == AlertDefinition.DUPLICATECode)
                         {
 
-                            // On a duplicate code, 6011 from Add(), the failed result is replaced
+                            // On a duplicate code from Add(), the failed result is replaced
                             // by the message-box result. The window stays open and shows the
                             // localized "DUPLICATEAlertCode" text.
                             l_Result = DisplayMessage("DUPLICATEAlertCode",CmdShowMessageBox.MessageBoxType.Error);
