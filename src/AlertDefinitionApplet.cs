@@ -86,13 +86,13 @@ namespace Welririx.Billing
             Result l_Result = Result.Success;
             l_Result += base.InitialLoad();
 
-            EditBox p_EditBox = FindControl("ebAlertCode") as EditBox;
+            EditBox l_EditBox = FindControl("ebAlertCode") as EditBox;
 
             l_Result += SetViewTabTitle("Alert");
             string strAction = Converter.CastToString(GetStateValue("Action")).Trim();
-            if (p_EditBox != null && strAction.Equals("Add"))
+            if (l_EditBox != null && strAction.Equals("Add"))
             {
-                p_EditBox.Enabled = true;
+                l_EditBox.Enabled = true;
                 
             }
 
@@ -148,8 +148,8 @@ namespace Welririx.Billing
         public override Result DefaultSaveRule()
         {
             Result l_Result = Result.Success;
-            IAlertDefinition p_IAlertDefinition = CompList.GetByID(m_sComponent) as IAlertDefinition;
-            if (p_IAlertDefinition != null)
+            IAlertDefinition l_IAlertDefinition = CompList.GetByID(m_sComponent) as IAlertDefinition;
+            if (l_IAlertDefinition != null)
             {
                 string strNewNodeId = GetStateValue("SelectedNodeId").ToString().Trim();
                 AlertDefinitionType selectedType =
@@ -158,13 +158,13 @@ namespace Welririx.Billing
                 //Determine what type of save we are doing, either Modify or Add.
                 if (SaveAction.Equals("Add"))
                 {
-                    p_IAlertDefinition.Type = selectedType;
+                    l_IAlertDefinition.Type = selectedType;
                     if (ValidatePageControls())
                     {
                         // Codes are stored upper-case, so "abc" and "ABC" cannot be added as two
                         // separate codes.
-                        p_IAlertDefinition.Code = p_IAlertDefinition.Code.ToUpper();
-                        l_Result += p_IAlertDefinition.Add();
+                        l_IAlertDefinition.Code = l_IAlertDefinition.Code.ToUpper();
+                        l_Result += l_IAlertDefinition.Add();
                         if (l_Result.IsSuccess)
                         {
                             if (l_Result.IsSuccess)
@@ -188,7 +188,7 @@ namespace Welririx.Billing
                 }
                 else if (SaveAction.Equals("Modify"))
                 {
-                    l_Result += p_IAlertDefinition.Update();
+                    l_Result += l_IAlertDefinition.Update();
                     if (l_Result.IsSuccess)
                         l_Result += CloseModalView("RefreshSwapView");
                 }
@@ -196,14 +196,14 @@ namespace Welririx.Billing
                 {
                     // The new type is taken from the object's own Type property, which is
                     // presumably bound from the change-type window before this save runs.
-                    l_Result += p_IAlertDefinition.ChangeType(p_IAlertDefinition.Type);
+                    l_Result += l_IAlertDefinition.ChangeType(l_IAlertDefinition.Type);
                     if (l_Result.IsSuccess)
                         l_Result += CloseModalView("RefreshTree");
                 }
                 else
                     l_Result += new Result(this, ResultCodesApplet.INVALIDOperation, ResultSeverity.Error,
                         "Invalid operation.");
-            }//End of if p_IAlertDefinition != null
+            }//End of if l_IAlertDefinition != null
             else
                 l_Result += new Result(this, ResultCodesApplet.NOAlertDefinition, ResultSeverity.Error,
                     "Unable to load AlertDefinition business object.");
@@ -280,8 +280,8 @@ namespace Welririx.Billing
                             }
                             else//it's not an AlertTypeNode, Load just one AlertDefinition.
                             {
-                                IAlertDefinition p_IAlertDefinition = CompList.GetByID(m_sComponent) as IAlertDefinition;
-                                if (p_IAlertDefinition != null)
+                                IAlertDefinition l_IAlertDefinition = CompList.GetByID(m_sComponent) as IAlertDefinition;
+                                if (l_IAlertDefinition != null)
                                 {
                                     double key;
                                     // An integer-only parse, so "42" is accepted but "4.2" or
@@ -289,7 +289,7 @@ namespace Welririx.Billing
                                     // Int32 range.
                                     if (Double.TryParse(l_strAlertCode, NumberStyles.Integer, NumberFormatInfo.InvariantInfo, out key))
                                     {
-                                        p_IAlertDefinition.AlertDefnKey = Convert.ToInt32(key);
+                                        l_IAlertDefinition.AlertDefnKey = Convert.ToInt32(key);
                                     }
                                     else
                                     {
@@ -299,10 +299,10 @@ namespace Welririx.Billing
 
                                     if (l_Result.IsSuccess)
                                     {
-                                        l_Result += p_IAlertDefinition.LoadByKey();
+                                        l_Result += l_IAlertDefinition.LoadByKey();
                                         loadAlertDef = true;
                                     }
-                                }//End of if p_IAlertDefinition != null
+                                }//End of if l_IAlertDefinition != null
                                 else
                                     l_Result += new Result(this, ResultCodesApplet.NOAlertDefinition, ResultSeverity.Error,
                                         "Unable to load Alert Definition business object in OnClickNode.");
@@ -327,12 +327,12 @@ namespace Welririx.Billing
                             l_Result += SwapView("uccDetailInfo", PagePath + "/AlertDefinitionBlank.ascx");
                         }//End of if l_Result.IsSuccess, SwapView.
                     }//End of if !l_strAlertCode.Equals("Root".
-                }//End of if p_IAlertDefinitionCollection != null.
+                }//End of if l_IAlertDefinitionCollection != null.
                 else
                 {
                     l_Result += new Result(this, ResultCodesApplet.NOAlertDefinitionCollection, ResultSeverity.Warning,
                         "Unable to load Alert Definition Collection business object in OnClickNode.");
-                }//End of if p_IAlertDefinitionCollection != null.
+                }//End of if l_IAlertDefinitionCollection != null.
             }//End of if treeSelectedControl != null
             else
             {
@@ -351,12 +351,12 @@ namespace Welririx.Billing
         public Result RefreshSwapView()
         {
             Result l_Result = Result.Success;
-            IAlertDefinition p_IAlertDefinition = CompList.GetByID(m_sComponent) as IAlertDefinition;
-            if (p_IAlertDefinition != null)
+            IAlertDefinition l_IAlertDefinition = CompList.GetByID(m_sComponent) as IAlertDefinition;
+            if (l_IAlertDefinition != null)
             {
-                l_Result += p_IAlertDefinition.LoadByID();
+                l_Result += l_IAlertDefinition.LoadByID();
                 l_Result += SwapView("uccDetailInfo", PagePath + "/AlertDefinitionInformation.ascx");
-            }//End of if p_IAlertDefinition != null
+            }//End of if l_IAlertDefinition != null
             else
                 l_Result += new Result(this, ResultCodesApplet.NOAlertDefinition, ResultSeverity.Error,
                     "Unable to load AlertDefinition business object in RefreshSwapView.");
@@ -418,7 +418,7 @@ namespace Welririx.Billing
                         l_Result += LoadLocalString(ref wndTitle, "CREATEAlertDefinition");
                         l_Result += OpenModalWindow(PagePath + "/AlertDefinitionCreateModify.aspx", 660, 655, wndTitle);
                     }
-                }//End of if p_IAlertDefinition != null
+                }//End of if l_IAlertDefinition != null
                 else
                     l_Result += new Result(this, ResultCodesApplet.NOAlertDefinition, ResultSeverity.Error,
                         "Unable to load AlertDefinition business object in ShowCreateAlertWindow.");
@@ -499,8 +499,8 @@ namespace Welririx.Billing
             if (selectedNodeControl != null)
             {
 
-                IAlertDefinition p_IAlertDefinition = CompList.GetByID(m_sComponent) as IAlertDefinition;
-                if (p_IAlertDefinition != null)
+                IAlertDefinition l_IAlertDefinition = CompList.GetByID(m_sComponent) as IAlertDefinition;
+                if (l_IAlertDefinition != null)
                 {
                     string selectedAlert = selectedNodeControl.ActionNodeId.ToString().Trim();
                     if (selectedAlert.Equals("AddPayment") || 
@@ -514,7 +514,7 @@ namespace Welririx.Billing
                             double key;
                             if (Double.TryParse(l_GridState.SelectedKey.ToString().Trim(), NumberStyles.Integer, NumberFormatInfo.InvariantInfo, out key))
                             {
-                                p_IAlertDefinition.AlertDefnKey = Convert.ToInt32(key);
+                                l_IAlertDefinition.AlertDefnKey = Convert.ToInt32(key);
                             }
                             else
                             {
@@ -528,7 +528,7 @@ namespace Welririx.Billing
                         double key;
                         if (Double.TryParse(selectedAlert, NumberStyles.Integer, NumberFormatInfo.InvariantInfo, out key))
                         {
-                            p_IAlertDefinition.AlertDefnKey = Convert.ToInt32(key);
+                            l_IAlertDefinition.AlertDefnKey = Convert.ToInt32(key);
                         }
                         else
                         {
@@ -540,7 +540,7 @@ namespace Welririx.Billing
 
                     if (l_Result.IsSuccess)
                     {
-                        l_Result += p_IAlertDefinition.LoadByKey();
+                        l_Result += l_IAlertDefinition.LoadByKey();
                     }
 
                     if (l_Result.IsSuccess)
@@ -552,7 +552,7 @@ namespace Welririx.Billing
                         l_Result += OpenModalWindow(PagePath + "/AlertDefinitionCreateModify.aspx", 660, 655, wndTitle);
 
                     }
-                }//End of if p_IAlertDefinition != null
+                }//End of if l_IAlertDefinition != null
                 else
                     l_Result += new Result(this, ResultCodesApplet.NOAlertDefinition, ResultSeverity.Error,
                         "Unable to load AlertDefinition business object in ShowModifyAlertWindow.");
@@ -578,14 +578,14 @@ namespace Welririx.Billing
             if (selectedNodeControl != null)
             {
                 string alertDefId = selectedNodeControl.ActionNodeId;
-                IAlertDefinition p_IAlertDefinition = CompList.GetByID(m_sComponent) as IAlertDefinition;
-                if (p_IAlertDefinition != null)
+                IAlertDefinition l_IAlertDefinition = CompList.GetByID(m_sComponent) as IAlertDefinition;
+                if (l_IAlertDefinition != null)
                 {
                     double key;
 
                     if (Double.TryParse(alertDefId, NumberStyles.Integer, NumberFormatInfo.InvariantInfo, out key))
                     {
-                        p_IAlertDefinition.AlertDefnKey = Convert.ToInt32(key);
+                        l_IAlertDefinition.AlertDefnKey = Convert.ToInt32(key);
                     }
                     else
                     {
@@ -595,7 +595,7 @@ namespace Welririx.Billing
 
                     if (l_Result.IsSuccess)
                     {
-                        l_Result += p_IAlertDefinition.LoadByKey();
+                        l_Result += l_IAlertDefinition.LoadByKey();
                     }
 
                     if (l_Result.IsSuccess)
@@ -610,7 +610,7 @@ namespace Welririx.Billing
                         l_Result += OpenModalWindow(PagePath + "/AlertDefinitionChangeAlertType.aspx", 350, 211, wndTitle);
 
                     }
-                }//End of if p_IAlertDefinition != null
+                }//End of if l_IAlertDefinition != null
                 else
                     l_Result += new Result(this, ResultCodesApplet.NOAlertDefinition, ResultSeverity.Error,
                         "Unable to load AlertDefinition business object in ShowChangeAlertTypeWindow.");
@@ -642,28 +642,28 @@ namespace Welririx.Billing
             if (treeSelectedControl != null)
             {
                 string strAlertTypeNodeId = treeSelectedControl.ActionNodeId;
-                IAlertDefinitionCollection p_IAlertDefinitionCollection =
+                IAlertDefinitionCollection l_IAlertDefinitionCollection =
                     CompList.GetByID(m_sComponentCollection) as IAlertDefinitionCollection;
 
-                if (p_IAlertDefinitionCollection != null)
+                if (l_IAlertDefinitionCollection != null)
                 {
 
                     AlertDefinitionType selectedType =
                         (AlertDefinitionType)Enum.Parse(typeof(AlertDefinitionType), strAlertTypeNodeId);
 
-                    l_Result += p_IAlertDefinitionCollection.Clear();
-                    l_Result += p_IAlertDefinitionCollection.LoadByType(selectedType);
-                }//End of if p_IAlertDefinitionCollection != null.
+                    l_Result += l_IAlertDefinitionCollection.Clear();
+                    l_Result += l_IAlertDefinitionCollection.LoadByType(selectedType);
+                }//End of if l_IAlertDefinitionCollection != null.
                 else
                 {
                     l_Result += new Result(this, ResultCodesApplet.NOAlertDefinitionCollection, ResultSeverity.Error,
                         "Unable to load AlertDefinition Collection business object in LoadChildrenRule.");
-                }//End of p_IAlertDefinitionCollection != null.
+                }//End of l_IAlertDefinitionCollection != null.
                 // If the collection lookup failed, l_Result has already failed, so the null
                 // collection is never enumerated.
                 if (l_Result.IsSuccess)
                 {
-                    foreach (IAlertDefinition l_IAlertDefinition in p_IAlertDefinitionCollection)
+                    foreach (IAlertDefinition l_IAlertDefinition in l_IAlertDefinitionCollection)
                     {
                         l_Result += l_IAlertDefinition.Load();
                         if (l_Result.IsSuccess)
@@ -693,22 +693,22 @@ namespace Welririx.Billing
         {
             Result l_Result = Result.Success;
 
-            IAlertDefinitionCollection p_IAlertDefinitionCollection =
+            IAlertDefinitionCollection l_IAlertDefinitionCollection =
                 CompList.GetByID(m_sComponentCollection) as IAlertDefinitionCollection;
 
-            if (p_IAlertDefinitionCollection != null)
+            if (l_IAlertDefinitionCollection != null)
             {
 
-                l_Result += p_IAlertDefinitionCollection.LoadByTypeAndStringContainedInCode(p_AlertTypeValue,p_AlertCode);
-            }//End of if p_IAlertDefinitionCollection != null.
+                l_Result += l_IAlertDefinitionCollection.LoadByTypeAndStringContainedInCode(p_AlertTypeValue,p_AlertCode);
+            }//End of if l_IAlertDefinitionCollection != null.
             else
             {
                 l_Result += new Result(this, ResultCodesApplet.NOAlertDefinitionCollection, ResultSeverity.Error,
                     "Unable to load AlertDefinition Collection business object in LoadChildrenRule.");
-            }//End of p_IAlertDefinitionCollection != null.
+            }//End of l_IAlertDefinitionCollection != null.
             if (l_Result.IsSuccess)
             {
-                foreach (IAlertDefinition l_IAlertDefinition in p_IAlertDefinitionCollection)
+                foreach (IAlertDefinition l_IAlertDefinition in l_IAlertDefinitionCollection)
                 {
                     l_Result += l_IAlertDefinition.Load();
                     if (l_Result.IsSuccess)
@@ -735,10 +735,10 @@ namespace Welririx.Billing
             Result l_Result = Result.Success;
 
             string AlertDefnCode = GetControlValue("ebKeyword").ToString().Trim();
-            IAlertDefinitionCollection p_IAlertDefinitionCollection =
+            IAlertDefinitionCollection l_IAlertDefinitionCollection =
                 CompList.GetByID(m_sComponentCollection) as IAlertDefinitionCollection;
 
-            if (p_IAlertDefinitionCollection != null)
+            if (l_IAlertDefinitionCollection != null)
             {
                 AlertDefinitionType alertTypeValue =
                     (AlertDefinitionType)Enum.Parse(typeof(AlertDefinitionType), p_AlertTypeValue);
@@ -746,21 +746,21 @@ namespace Welririx.Billing
                 // loads the whole type.
                 if (AlertDefnCode.Length > 0)//If filtering by code content is requested.
                 {
-                    l_Result += p_IAlertDefinitionCollection.LoadByTypeAndStringContainedInCode(alertTypeValue,AlertDefnCode);
+                    l_Result += l_IAlertDefinitionCollection.LoadByTypeAndStringContainedInCode(alertTypeValue,AlertDefnCode);
                 }
                 else
                 {
-                    l_Result += p_IAlertDefinitionCollection.LoadByType(alertTypeValue);
+                    l_Result += l_IAlertDefinitionCollection.LoadByType(alertTypeValue);
                 }
-            }//End of if p_IAlertDefinitionCollection != null.
+            }//End of if l_IAlertDefinitionCollection != null.
             else
             {
                 l_Result += new Result(this, ResultCodesApplet.NOAlertDefinitionCollection, ResultSeverity.Error,
                     "Unable to load AlertDefinition Collection business object in LoadAlertTypeValue.");
-            }//End of p_IAlertDefinitionCollection != null.
+            }//End of l_IAlertDefinitionCollection != null.
             if (l_Result.IsSuccess)
             {
-                foreach (IAlertDefinition l_IAlertDefinition in p_IAlertDefinitionCollection)
+                foreach (IAlertDefinition l_IAlertDefinition in l_IAlertDefinitionCollection)
                 {
                     l_Result += l_IAlertDefinition.Load();
                     if (l_Result.IsSuccess)
@@ -870,25 +870,25 @@ namespace Welririx.Billing
         private Result CheckforChildren(AlertDefinitionType p_AlertType)
         {
             Result l_Result = Result.Success;
-            IAlertDefinitionCollection p_IAlertDefinitionCollection = CompList.GetByID(m_sComponentCollection) as IAlertDefinitionCollection;
-            if (p_IAlertDefinitionCollection != null)
+            IAlertDefinitionCollection l_IAlertDefinitionCollection = CompList.GetByID(m_sComponentCollection) as IAlertDefinitionCollection;
+            if (l_IAlertDefinitionCollection != null)
             {
-                l_Result += p_IAlertDefinitionCollection.LoadByType(p_AlertType);
+                l_Result += l_IAlertDefinitionCollection.LoadByType(p_AlertType);
                 if (l_Result.IsSuccess)
                 {
-                    if (p_IAlertDefinitionCollection.Count <= 0)
+                    if (l_IAlertDefinitionCollection.Count <= 0)
                     {
                         l_Result += new Result(this, ResultCodesApplet.NOAlertDefinition, ResultSeverity.Error,
                             "Unable to load AlertDefinition business object in CheckforChildren.");
                     }
                 }
 
-            }//End of if p_IAlertDefinitionCollection != null.
+            }//End of if l_IAlertDefinitionCollection != null.
             else
             {
                 l_Result += new Result(this, ResultCodesApplet.NOAlertDefinitionCollection, ResultSeverity.Error,
                     "Unable to load AlertDefinition Collection business object in CheckforChildren.");
-            }//End of p_IAlertDefinitionCollection != null.
+            }//End of l_IAlertDefinitionCollection != null.
 
 
             return l_Result;
